@@ -53,6 +53,7 @@ public class adInitialize : MonoBehaviour
 			AdsManager.Instance.initAdmobBanner (BannerId);
 			AdsManager.Instance.initAdmobInterstitial (InterstitialId);
 			AdsManager.Instance.initSmallNativeAd (smallNativeID, smallwidth, smallheight, smallNativePosition);
+			AdsManager.Instance.initMediumNativeAd (mediumNativeID, mediumwidth, mediumheight, mediumNativePosition);
 			AdsManager.Instance.initLargeNativeAd (largeNativeID, largewidth, largeheight, largeNativePosition);
 			AdsManager.Instance.InitUnityadd (unityid);
 			AdsManager.Instance.InitHeyzap (heyzappid);
