@@ -79,8 +79,10 @@ namespace UnityEngine
 
 		public static void Run (float seconds)
 		{
-			for (float end = Time.time + seconds - 0.0001f; Time.time < end;) Frame ();
+			for (int frame = 0; frame < Math.Round (seconds * 60); frame++) Frame ();
 		}
+
+		public static IEnumerable<GameObject> ActiveRoots () => objects.Where (g => g.Live && g.transform.parent == null).ToList ();
 
 		public static void Frame ()
 		{
