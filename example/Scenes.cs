@@ -154,6 +154,7 @@ public static class Scenes
 		Add<Renderer> (right).material.mainTexture = Tex ("RightPanel");
 		Add<GazeButton> (right);
 		foreach (var side in new[] { "Left", "Bottom", "Back", "GVRProgressBar" }) Obj (side, cube);
+		Add<Renderer> (Obj ("PlayBadge", root));
 		var video = Obj ("Video", cube);
 		Add<PlayVideo> (video);
 		Add<GvrVideoPlayerTexture> (video).mediaDuration = (long)(VideoSeconds * 1000);

@@ -42,12 +42,14 @@ public abstract class SceneTest
 	/// <summary>A tap on the IMGUI, in its coordinates (origin top left).</summary>
 	protected static void TapGui (float x, float y) => EngineHost.Tap (x, Screen.height - y);
 
-	/// <summary>Points the main camera's centre ray straight at an object.</summary>
-	protected static void LookAt (GameObject target)
+	/// <summary>Keeps the main camera's centre ray on an object, frame by frame, as a head following it would.</summary>
+	protected static void Gaze (GameObject target, float seconds)
 	{
-		var cam = Camera.main.transform;
-		cam.rotation = Quaternion.identity;
-		var p = target.transform.position;
-		cam.position = new Vector3 (p.x, p.y, p.z - 1.2f);
+		for (float end = Time.time + seconds; Time.time < end; EngineHost.Frame ()) {
+			var cam = Camera.main.transform;
+			var p = target.transform.position;
+			cam.rotation = Quaternion.identity;
+			cam.position = new Vector3 (p.x, p.y, p.z - 1.2f);
+		}
 	}
 }
