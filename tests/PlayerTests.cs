@@ -159,8 +159,8 @@ public class PlayerTests : SceneTest
 	{
 		PlayerPrefs.SetString ("DualMode", dualMode);
 		var player = OpenGame ();
-		float Bar () => EngineHost.Drawn.First (d => d.content == player.clockFG).rect.width;
-		Assert.Equal (crosshairs, EngineHost.Drawn.Count (d => d.content == player.targetPointer));
+		float Bar () => EngineHost.Drawn.First (d => ReferenceEquals (d.content, player.clockFG)).rect.width;
+		Assert.Equal (crosshairs, EngineHost.Drawn.Count (d => ReferenceEquals (d.content, player.targetPointer)));
 		float full = Bar ();
 		player.SPlayerProperties.playerHealth = 500;
 		EngineHost.Frame ();
@@ -168,7 +168,7 @@ public class PlayerTests : SceneTest
 		Find ("Game").transform.Find ("Tower").gameObject.SetActive (true);
 		EngineHost.Run (0.8f);
 		Assert.Equal (crosshairs, EngineHost.Drawn.Count (d => (d.content as Object)?.name == scope));
-		Assert.DoesNotContain (EngineHost.Drawn, d => d.content == player.targetPointer);
+		Assert.DoesNotContain (EngineHost.Drawn, d => ReferenceEquals (d.content, player.targetPointer));
 	}
 
 	[Fact]

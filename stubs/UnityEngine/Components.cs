@@ -108,7 +108,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform => collider?.transform;
 	}
@@ -140,7 +139,7 @@ namespace UnityEngine
 				best = near;
 				float sign = -Math.Sign (axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z);
 				hitInfo = new RaycastHit {
-					point = ray.origin + ray.direction * near, distance = near, collider = c,
+					point = ray.origin + ray.direction * near, collider = c,
 					normal = new Vector3 (axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0)
 				};
 			}

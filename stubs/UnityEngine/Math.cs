@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static Vector3 Reflect (Vector3 inDirection, Vector3 inNormal) => inDirection - inNormal * (2 * Dot (inDirection, inNormal));
 		public float magnitude => MathF.Sqrt (Dot (this, this));
 		public Vector3 normalized => this * (1 / magnitude);
-		public override string ToString () => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion

@@ -87,7 +87,7 @@ namespace UnityEngine
 			if (self == value) return;
 			var was = Tree ().Where (g => g.Live).ToList ();
 			self = value;
-			if (value) foreach (var g in Tree ().Where (g => g.Live).Except (was).ToList ()) EngineHost.Wake (g);
+			if (value && !EngineHost.building) foreach (var g in Tree ().Where (g => g.Live).Except (was).ToList ()) EngineHost.Wake (g);
 			else foreach (var g in was) EngineHost.Sleep (g);
 		}
 
@@ -127,8 +127,6 @@ namespace UnityEngine
 			get => up;
 			set { up?.kids.Remove (this); up = value; value?.kids.Add (this); }
 		}
-		public int childCount => kids.Count;
-		public Transform GetChild (int index) => kids[index];
 		public Transform Find (string name) => kids.FirstOrDefault (k => k.name == name);
 
 		public Vector3 lossyScale => up == null ? localScale : Vector3.Scale (up.lossyScale, localScale);
