@@ -182,15 +182,18 @@ namespace UnityEngine
 			GameObject Copy (GameObject src, Transform parent)
 			{
 				var dst = new GameObject (src.name) { tag = src.tag };
-				dst.SetActiveQuiet (src.activeSelf);
+				if (!src.activeSelf) dst.SetActive (false);
 				dst.transform.parent = parent;
 				map[src] = dst;
 				foreach (var c in src.components)
-					map[c] = c is Transform ? dst.transform : dst.AddComponentQuiet (c.GetType ());
+					map[c] = c is Transform ? dst.transform : dst.AddComponent (c.GetType ());
 				foreach (var k in src.transform.kids) Copy (k.gameObject, dst.transform);
 				return dst;
 			}
+			bool wasBuilding = building;
+			building = true;
 			var root = Copy (original, null);
+			building = wasBuilding;
 			root.name += "(Clone)";
 			foreach (var pair in map.Where (p => p.Key is Component).ToList ())
 				for (var t = pair.Key.GetType (); t != typeof (Component); t = t.BaseType)
@@ -209,14 +212,6 @@ namespace UnityEngine
 			var result = value is Array a ? (IList)a.Clone () : (IList)Activator.CreateInstance (value.GetType (), list);
 			for (int i = 0; i < result.Count; i++) result[i] = Remap (result[i], map);
 			return result;
-		}
-
-		static void SetActiveQuiet (this GameObject g, bool value) { if (!value) g.SetActive (false); }
-		static Component AddComponentQuiet (this GameObject g, Type type)
-		{
-			bool was = building;
-			building = true;
-			try { return g.AddComponent (type); } finally { building = was; }
 		}
 	}
 }
