@@ -165,7 +165,7 @@ public class CubeAdTests : SceneTest
 	}
 
 	[Fact]
-	public void RewardDemoTapSpawnsOneCubeAtATimeAndAFailureGoesToTheAdScene ()
+	public void RewardDemoTapSpawnsOneCubeAtATimeAndAFailureOpensTheAdSceneWithTheGameOverPanel ()
 	{
 		EngineHost.Open ("RewardDemo");
 		var demo = Find ("RewardDemo").GetComponent<RewardDemoScript> ();
@@ -185,6 +185,8 @@ public class CubeAdTests : SceneTest
 		demo.showAd ();
 		EngineHost.Run (0.1f);
 		AssertGameOver ("adScene");
+		Assert.Equal ("AdScene", EngineHost.Scene);
+		Assert.True (Find ("AdSceneManager").GetComponent<adSceneManager> ().gameOverPanel.activeSelf);
 	}
 
 	static InterstitialConfig OpenInterstitial ()

@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)> ();
 		internal static readonly List<(Object obj, float at)> destroys = new List<(Object, float)> ();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, float at, int frame)> routines = new List<(MonoBehaviour, IEnumerator, float, int)> ();
-		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> ();
+		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> (StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<int, string> buildIndex = new Dictionary<int, string> ();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 		internal static bool building;
@@ -54,10 +54,10 @@ namespace UnityEngine
 			if (index >= 0) buildIndex[index] = name;
 		}
 
-		/// <summary>Builds a scene at once, as the player does with the first scene.</summary>
+		/// <summary>Builds a scene at once, as the player does with the first scene. Names match whatever their case, as in Unity.</summary>
 		public static void Open (string name)
 		{
-			Scene = name;
+			Scene = builders.Keys.FirstOrDefault (k => builders.Comparer.Equals (k, name)) ?? name;
 			int first = objects.Count;
 			building = true;
 			try { if (builders.TryGetValue (name, out var build)) build (); }
