@@ -33,11 +33,11 @@ public static class Scenes
 
 	static void Game ()
 	{
-		var vrSetup = EngineHost.Prefab (new GameObject ("VRSetup"));
+		var vrSetup = new GameObject ("VRSetup");
 		Add<VRCamera> (vrSetup);
 		Camera (vrSetup, new Vector3 (0, 1, 0));
 		Add<Camera> (Obj ("Camera2", vrSetup, new Vector3 (0, 1, 0)));
-		vrSetup = (GameObject)Object.Instantiate (vrSetup);
+		vrSetup = (GameObject)Object.Instantiate (EngineHost.Prefab (vrSetup));
 		var apache = EngineHost.Prefab (new GameObject ("Apache"));
 		Add<AudioSource> (apache);
 		if (GameObject.Find ("Apache(Clone)") == null) Object.DontDestroyOnLoad (Object.Instantiate (apache));

@@ -15,6 +15,9 @@ public class PlayerTests : SceneTest
 
 	static bool Played (string clip) => EngineHost.ClipsPlayed.Any (c => c.name == clip);
 	static bool VrCameraOn (PlayerRotation player) => player.myvrcam.GetComponent<VRCamera> ().enabled;
+	static float Bar (PlayerRotation player) => EngineHost.Drawn.First (d => ReferenceEquals (d.content, player.clockFG)).rect.width;
+	/// <summary>Turns the player's aim to the terrain beside the targets (x 50) or to the empty sky (y 500).</summary>
+	static void AimAway (PlayerRotation player, float x, float y) => player.cameraPos.transform.position = new Vector3 (x, y, 0);
 
 	[Theory, InlineData ("False"), InlineData ("True")]
 	public void CentreRayOnAnEnemyFiresTheGunAndKillsIt (string dualMode)
@@ -34,13 +37,15 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void HealthPickupIsTakenBackToFullHealth ()
+	public void HealthPickupIsTakenBackToAFullHealthBar ()
 	{
 		var player = OpenGame ("HealthPickup");
+		float full = Bar (player);
 		player.SPlayerProperties.playerHealth = 400;
 		EngineHost.Run (0.7f);
 		Assert.Equal (1000, player.SPlayerProperties.playerHealth);
 		Assert.Null (Find ("HealthPickup"));
+		Assert.Equal (full, Bar (player), 2);
 	}
 
 	[Fact]
@@ -89,24 +94,28 @@ public class PlayerTests : SceneTest
 		Assert.InRange (player.cam1.fieldOfView, 38, 40);
 	}
 
-	[Fact]
-	public void ZoomTowerZoomsWithoutFiringAndTurnsOffTheColliderLastHit ()
+	[Theory, InlineData (0, 1), InlineData (50, 1), InlineData (0, 500)]
+	public void ZoomTowerZoomsWithoutFiringAndTurnsOffItsColliderWhereverTheAimTurnsNext (float x, float y)
 	{
 		var player = OpenGame ("Tower");
 		var tower = Find ("Tower");
 		tower.tag = "zoomTower";
-		EngineHost.Run (0.8f);
+		EngineHost.Run (0.3f);
+		AimAway (player, x, y);
+		EngineHost.Run (0.5f);
 		Assert.True (PlayerRotation.isSnipper);
 		Assert.False (tower.GetComponent<Collider> ().enabled);
+		Assert.True (Find ("Terrain").GetComponent<Collider> ().enabled);
 		Assert.Equal (30, player.playerGunBurst);
 	}
 
-	[Fact]
-	public void MiniTankSwitchesToTheLauncherFiresARocketAndTheGunComesBack ()
+	[Theory, InlineData (0, 1), InlineData (50, 1), InlineData (0, 500)]
+	public void MiniTankSwitchesToTheLauncherFiresARocketThatBlowsUpTheTankWhereverTheAimTurnsAndTheGunComesBack (float x, float y)
 	{
 		var player = OpenGame ("MiniTank");
 		var tank = Find ("MiniTank");
 		RunUntil (() => Find ("Rocket(Clone)") != null);
+		AimAway (player, x, y);
 		Assert.Equal (player.WEAPON_RL, player.SelWeapon);
 		Assert.True (player.SPlayerProperties.RL.activeSelf && !player.SPlayerProperties.GunMachine.activeSelf);
 		Assert.True (Find ("Rocket(Clone)").GetComponent<Rigidbody> ().force.z > 0);
@@ -159,12 +168,11 @@ public class PlayerTests : SceneTest
 	{
 		PlayerPrefs.SetString ("DualMode", dualMode);
 		var player = OpenGame ();
-		float Bar () => EngineHost.Drawn.First (d => ReferenceEquals (d.content, player.clockFG)).rect.width;
 		Assert.Equal (crosshairs, EngineHost.Drawn.Count (d => ReferenceEquals (d.content, player.targetPointer)));
-		float full = Bar ();
+		float full = Bar (player);
 		player.SPlayerProperties.playerHealth = 500;
 		EngineHost.Frame ();
-		Assert.Equal (full / 2, Bar (), 2);
+		Assert.Equal (full / 2, Bar (player), 2);
 		Find ("Game").transform.Find ("Tower").gameObject.SetActive (true);
 		EngineHost.Run (0.8f);
 		Assert.Equal (crosshairs, EngineHost.Drawn.Count (d => (d.content as Object)?.name == scope));

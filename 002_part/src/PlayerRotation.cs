@@ -304,6 +304,7 @@ public class PlayerRotation : MonoBehaviour
         if(  ( ( Collider )hit.collider ).tag == "zoomTower")
         {
             isSnipper = true;
+            zoomTowerCollider = hit.collider;
             Invoke("sniperViewTrue2", 0.7f);
             CancelInvoke("setActivefalse");
             Invoke("setActivefalse", 2f);
@@ -321,12 +322,12 @@ public class PlayerRotation : MonoBehaviour
             // Lerping by deltaTime × 4 moves about 4 × deltaTime of the remaining gap each frame,
             // roughly 6.7 % at 60 fps, so the zoom eases in.
             cam1.fieldOfView = Mathf.Lerp(cam1.fieldOfView, 12f, Time.deltaTime*4);
-            cam2.fieldOfView = Mathf.Lerp(cam1.fieldOfView, 12f, Time.deltaTime*4);
+            cam2.fieldOfView = Mathf.Lerp(cam2.fieldOfView, 12f, Time.deltaTime*4);
         }
         else
         {
             cam1.fieldOfView = Mathf.Lerp(cam1.fieldOfView, 40f, Time.deltaTime*4);
-            cam2.fieldOfView = Mathf.Lerp(cam1.fieldOfView, 40f, Time.deltaTime*4);
+            cam2.fieldOfView = Mathf.Lerp(cam2.fieldOfView, 40f, Time.deltaTime*4);
         }
     }
 
@@ -338,12 +339,14 @@ public class PlayerRotation : MonoBehaviour
         CancelInvoke("sniperViewTrue");
     }
 
+    private Collider zoomTowerCollider;
+
     public virtual void sniperViewTrue2()
     {
         showsniperview = true;
-        // hit is the shared field, overwritten by every raycast. This disables whatever collider
-        // was stored last, 0.7 s after the zoomTower sighting.
-        hit.collider.enabled = false;
+        // The zoomTower's own collider, kept at the sighting, is disabled 0.7 s later, wherever the
+        // aim has turned since; the shared hit field is overwritten by every raycast.
+        zoomTowerCollider.enabled = false;
         CancelInvoke("sniperViewTrue2");
     }
 
@@ -805,7 +808,9 @@ public class PlayerRotation : MonoBehaviour
             if(  ( ( Collider )hit.collider ).tag == "Health")
             {
                 ( ( Collider )hit.collider ).gameObject.SetActive(false);
-                // 1000 is the full-health value that the health bar checks for.
+                // 1000 is the full-health value that the health bar checks for; like revive(), it
+                // sets currentHealth back to the 100 that the bar then reads.
+                currentHealth = 100f;
                 SPlayerProperties.playerHealth = 1000;
                 if(PlayerPrefs.GetString("SoundOn") == "True")
                 {
@@ -818,9 +823,11 @@ public class PlayerRotation : MonoBehaviour
             GameObject explosion = null;
             if(  ( ( Collider )hit.collider ).tag == "MiniTank")
             {
-                // The explosion waits 0.2 s and is placed at hit.point as stored before the wait.
+                // The explosion waits 0.2 s and is placed at the tank hit before the wait, kept in
+                // rocketHit because Update's raycasts overwrite the hit field meanwhile.
+                RaycastHit rocketHit = hit;
                 yield return new WaitForSeconds(0.2f);
-                explosion = ( GameObject )Instantiate(prefabExplosion, hit.point, this.transform.rotation);
+                explosion = ( GameObject )Instantiate(prefabExplosion, rocketHit.point, this.transform.rotation);
                 Destroy(explosion, 2f);
                 if(PlayerPrefs.GetString("SoundOn") == "True")
                 {
@@ -831,10 +838,10 @@ public class PlayerRotation : MonoBehaviour
                 changeWeapon();
                 Destroy(prefebRL, 1f);
                 // Terrain colliders are never destroyed by a rocket hit.
-                if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(hit, null) && !  ( ( hit.collider.transform  ).name.Contains("Terrain")  ))
+                if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(rocketHit, null) && !  ( ( rocketHit.collider.transform  ).name.Contains("Terrain")  ))
                 {
-                    hit.collider.enabled = false;
-                    Destroy(( ( Collider )hit.collider ).gameObject);
+                    rocketHit.collider.enabled = false;
+                    Destroy(( ( Collider )rocketHit.collider ).gameObject);
                 }
             }
         }
@@ -901,6 +908,7 @@ public class PlayerRotation : MonoBehaviour
         if(  ( ( ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "zoomTower")
         {
             isSnipper = true;
+            zoomTowerCollider = hit.collider;
             CancelInvoke("setActivefalse");
             Invoke("sniperViewTrue2", 0.7f);
             Invoke("setActivefalse", 2f);
