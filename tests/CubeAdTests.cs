@@ -164,8 +164,8 @@ public class CubeAdTests : SceneTest
 		AssertGameOver ("AdScene");
 	}
 
-	[Fact]
-	public void RewardDemoTapSpawnsOneCubeAtATimeAndAFailureOpensTheAdSceneWithTheGameOverPanel ()
+	[Theory, InlineData (true), InlineData (false)]
+	public void RewardDemoTapSpawnsOneCubeAtATimeAndAFailureAfterATapOrShowAdOpensTheAdSceneWithTheGameOverPanel (bool tap)
 	{
 		EngineHost.Open ("RewardDemo");
 		var demo = Find ("RewardDemo").GetComponent<RewardDemoScript> ();
@@ -182,7 +182,7 @@ public class CubeAdTests : SceneTest
 		Assert.False (demo.rewardedAd.activeSelf);
 
 		demo.rewardAd.GetComponent<CubeSettings> ().isDemo = false;
-		demo.showAd ();
+		if (tap) EngineHost.Tap (10, 10); else demo.showAd ();
 		EngineHost.Run (0.1f);
 		AssertGameOver ("adScene");
 		Assert.Equal ("AdScene", EngineHost.Scene);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A tap or showAd spawns one reward cube; adActive blocks a second one until the reward finishes.
+/// A tap or showAd spawns one reward cube; adActive blocks a second one until the reward finishes,
+/// and a failure or skip ends the round in adScene.
 /// </summary>
 public class RewardDemoScript : MonoBehaviour {
 
@@ -31,8 +32,10 @@ public class RewardDemoScript : MonoBehaviour {
 				// VideoCubeMode reads it in Awake, which runs during Instantiate.
 				cloneAd = (GameObject)Instantiate(rewardAd,new Vector3(0,0.6f,1.627f),Quaternion.identity);
 				cloneAd.GetComponent<CubeSettings>().objectsToHide.Add(menu);
-				// This path subscribes only to reward completion, not to failure or skip.
+				// As in showAd, a failure or skip ends the round in adScene.
+				cloneAd.GetComponentInChildren<AdvrEventSystem>().OnAdFailed += OnAdFailedToLoad;
 				cloneAd.GetComponentInChildren<AdvrEventSystem>().OnRewardFinished += OnAdFinished;
+				cloneAd.GetComponentInChildren<AdvrEventSystem>().OnSkipClicked += OnSkip;
 			}
 		}
 	
