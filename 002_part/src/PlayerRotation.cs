@@ -284,14 +284,14 @@ public class PlayerRotation : MonoBehaviour
         Vector3 reflectVec = Vector3.Reflect(incomingVec, hit.normal);
         Debug.DrawLine(this.transform.position, hit.point, Color.red);
         Debug.DrawRay(hit.point, reflectVec, Color.green);
-        if(  ( ( Collider )hit.collider ).tag == "Enemy1"  || ( ( Collider )hit.collider ).tag == "Health")
+        if(  hit.collider.tag == "Enemy1"  || hit.collider.tag == "Health")
         {
             // Update queues this call on every frame the target stays in view. playAnim cancels
             // all pending playAnim calls when it runs, so the queued calls collapse into one shot
             // about 0.6 s after the first sighting.
             Invoke("playAnim", 0.6f);
         }
-        if(  ( ( Collider )hit.collider ).tag == "Tower")
+        if(  hit.collider.tag == "Tower")
         {
             isSnipper = true;
             Invoke("sniperViewTrue", 0.7f);
@@ -301,7 +301,7 @@ public class PlayerRotation : MonoBehaviour
             CancelInvoke("setActivefalse");
             Invoke("setActivefalse", 2f);
         }
-        if(  ( ( Collider )hit.collider ).tag == "zoomTower")
+        if(  hit.collider.tag == "zoomTower")
         {
             isSnipper = true;
             zoomTowerCollider = hit.collider;
@@ -309,7 +309,7 @@ public class PlayerRotation : MonoBehaviour
             CancelInvoke("setActivefalse");
             Invoke("setActivefalse", 2f);
         }
-        if(  ( ( Collider )hit.collider ).tag == "MiniTank")
+        if(  hit.collider.tag == "MiniTank")
         {
             SelWeapon = WEAPON_RL;
             changeWeapon();
@@ -404,11 +404,11 @@ public class PlayerRotation : MonoBehaviour
         {
             // The Apache's sound is turned on or off each GUI pass to follow the SoundOn setting,
             // but only while not paused.
-            if(  ( ( UnityEngine.Object )GameObject.Find("Apache(Clone)") )  && !(  ( (AudioSource)GameObject.Find("Apache(Clone)").GetComponent(typeof(AudioSource)) )  ).enabled && PlayerPrefs.GetString("SoundOn") == "True")
+            if(  GameObject.Find("Apache(Clone)")  && !(  ( (AudioSource)GameObject.Find("Apache(Clone)").GetComponent(typeof(AudioSource)) )  ).enabled && PlayerPrefs.GetString("SoundOn") == "True")
             {
                 ( ( AudioSource )GameObject.Find("Apache(Clone)").GetComponent(typeof(AudioSource)) ).enabled = true;
             }
-            if(PlayerPrefs.GetString("SoundOn") == "False" && ( UnityEngine.Object )GameObject.Find("Apache(Clone)"))
+            if(PlayerPrefs.GetString("SoundOn") == "False" && GameObject.Find("Apache(Clone)"))
             {
                 ( ( AudioSource )GameObject.Find("Apache(Clone)").GetComponent(typeof(AudioSource)) ).enabled = false;
             }
@@ -465,7 +465,7 @@ public class PlayerRotation : MonoBehaviour
         if(isPause && SPlayerProperties.playerHealth>0 && !stopraycast )
         {
             // The Apache sound is silenced while the pause menu is shown.
-            if(  ( ( UnityEngine.Object )GameObject.Find("Apache(Clone)") ) )
+            if(  GameObject.Find("Apache(Clone)") )
             {
                 ( ( AudioSource )GameObject.Find("Apache(Clone)").GetComponent(typeof(AudioSource)) ).enabled = false;
             }
@@ -752,7 +752,7 @@ public class PlayerRotation : MonoBehaviour
         Debug.DrawRay(hit.point, reflectVec, Color.green);
         if(SelWeapon == WEAPON_GUN || SelWeapon == WEAPON_TT)
         {
-            if(  ( ( Collider )hit.collider ).tag == "Enemy1")
+            if(  hit.collider.tag == "Enemy1")
             {
                 GameObject fireEffect = ( GameObject )Instantiate(prefebFireEffect, hit.point, this.transform.rotation);
                 Destroy(fireEffect, 0.25f);
@@ -770,17 +770,17 @@ public class PlayerRotation : MonoBehaviour
                     // The collider is turned off so that raycasts during the 1–1.5 s death
                     // animation no longer pick this enemy and fire again.
                     hit.collider.enabled = false;
-                    Destroy(( ( Collider )hit.collider ).gameObject, 1.5f);
+                    Destroy(hit.collider.gameObject, 1.5f);
                 }
                 else
                 {
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  )["Dayingonback"].layer = 3;
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  ).Play("Dayingonback");
                     hit.collider.enabled = false;
-                    Destroy(( ( Collider )hit.collider ).gameObject, 1f);
+                    Destroy(hit.collider.gameObject, 1f);
                 }
             }
-            if(  ( ( Collider )hit.collider ).tag == "Tower")
+            if(  hit.collider.tag == "Tower")
             {
                 GameObject fireEffect = ( GameObject )Instantiate(prefebFireEffect, hit.point, this.transform.rotation);
                 Destroy(fireEffect, 0.25f);
@@ -795,19 +795,19 @@ public class PlayerRotation : MonoBehaviour
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  )["Dayingonbelt"].layer = 2;
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  ).Play("Dayingonbelt");
                     hit.collider.enabled = false;
-                    Destroy(( ( Collider )hit.collider ).gameObject, 1.5f);
+                    Destroy(hit.collider.gameObject, 1.5f);
                 }
                 else
                 {
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  )["Dayingonback"].layer = 3;
                     (  ( (Animation)hit.collider.gameObject.GetComponent(typeof(Animation)) )  ).Play("Dayingonback");
                     hit.collider.enabled = false;
-                    Destroy(( ( Collider )hit.collider ).gameObject, 1f);
+                    Destroy(hit.collider.gameObject, 1f);
                 }
             }
-            if(  ( ( Collider )hit.collider ).tag == "Health")
+            if(  hit.collider.tag == "Health")
             {
-                ( ( Collider )hit.collider ).gameObject.SetActive(false);
+                hit.collider.gameObject.SetActive(false);
                 // 1000 is the full-health value that the health bar checks for; like revive(), it
                 // sets currentHealth back to the 100 that the bar then reads.
                 currentHealth = 100f;
@@ -821,7 +821,7 @@ public class PlayerRotation : MonoBehaviour
         if(SelWeapon == WEAPON_RL)
         {
             GameObject explosion = null;
-            if(  ( ( Collider )hit.collider ).tag == "MiniTank")
+            if(  hit.collider.tag == "MiniTank")
             {
                 // The explosion waits 0.2 s and is placed at the tank hit before the wait, kept in
                 // rocketHit because Update's raycasts overwrite the hit field meanwhile.
@@ -841,7 +841,7 @@ public class PlayerRotation : MonoBehaviour
                 if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(rocketHit, null) && !  ( ( rocketHit.collider.transform  ).name.Contains("Terrain")  ))
                 {
                     rocketHit.collider.enabled = false;
-                    Destroy(( ( Collider )rocketHit.collider ).gameObject);
+                    Destroy(rocketHit.collider.gameObject);
                 }
             }
         }
@@ -893,11 +893,11 @@ public class PlayerRotation : MonoBehaviour
     public virtual void raycastFtn(RaycastHit hit1)
     {
         hit = hit1;
-        if(  ( ( ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "Enemy1"  ||   ( (  ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "Health")
+        if(  hit.transform.GetComponent(typeof(Collider)).tag == "Enemy1"  ||   hit.transform.GetComponent(typeof(Collider)).tag == "Health")
         {
             Invoke("playAnim", 0.6f);
         }
-        if(  ( (  ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "Tower")
+        if(  hit.transform.GetComponent(typeof(Collider)).tag == "Tower")
         {
             isSnipper = true;
             Invoke("sniperViewTrue", 0.7f);
@@ -905,7 +905,7 @@ public class PlayerRotation : MonoBehaviour
             CancelInvoke("setActivefalse");
             Invoke("setActivefalse", 2f);
         }
-        if(  ( ( ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "zoomTower")
+        if(  hit.transform.GetComponent(typeof(Collider)).tag == "zoomTower")
         {
             isSnipper = true;
             zoomTowerCollider = hit.collider;
@@ -913,7 +913,7 @@ public class PlayerRotation : MonoBehaviour
             Invoke("sniperViewTrue2", 0.7f);
             Invoke("setActivefalse", 2f);
         }
-        if(  ( ( ( (Component)( hit.transform.GetComponent(typeof(Collider)) ) ) )).tag == "MiniTank")
+        if(  hit.transform.GetComponent(typeof(Collider)).tag == "MiniTank")
         {
             SelWeapon = WEAPON_RL;
             changeWeapon();
