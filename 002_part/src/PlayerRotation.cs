@@ -168,8 +168,8 @@ public class PlayerRotation : MonoBehaviour
         showsniperview = false;
         showbanner = false;
         counter = 0;
-        // -1 is SleepTimeout.NeverSleep, which keeps the display on while playing.
-        Screen.sleepTimeout = -1;
+        // Keeps the display on while playing.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public virtual void loadResources()

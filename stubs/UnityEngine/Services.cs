@@ -27,6 +27,11 @@ namespace UnityEngine
 		public static int width = 1920, height = 1080, sleepTimeout;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public class GUIStyle
 	{
 		public int fontSize;
