@@ -9,7 +9,7 @@ using System.Diagnostics;
 public class VideoCubeMode : MonoBehaviour, ICubeMode {
 
 	public Texture closeTexture;
-	Texture originalLeftTexture;
+	Texture originalSideButtonTexture;
 	public Texture installTexture;
 	public GameObject videoObject;
 	public GameObject progressBar;
@@ -35,7 +35,7 @@ public class VideoCubeMode : MonoBehaviour, ICubeMode {
 	bool didClickVideoButton;
 	bool videoFinishTrigger = false;
 
-	const float INSTALL_BUTTON_DELAY = 0.3f;
+	const float INSTALL_BUTTON_PROGRESS = 0.3f;
 	bool didClickInstall = false;
 
 
@@ -99,7 +99,7 @@ public class VideoCubeMode : MonoBehaviour, ICubeMode {
 		if (cubeSettings.isReward && videoSideButton.activeSelf == false) {
 			float progress = GetProgress ();
 
-			if (progress > INSTALL_BUTTON_DELAY) {
+			if (progress > INSTALL_BUTTON_PROGRESS) {
 				videoSideButton.SetActive (true);
 			}
 		}
@@ -126,7 +126,7 @@ public class VideoCubeMode : MonoBehaviour, ICubeMode {
 		// if the video reached its end.
 		if (isCubeVideoModeActive == false && videoFinishTrigger) {
 			if (cubeManager.myAnimator.GetCurrentAnimatorStateInfo (0).IsName ("Idle")) {
-				videoSideButton.GetComponent<Renderer>().material.mainTexture = originalLeftTexture;
+				videoSideButton.GetComponent<Renderer>().material.mainTexture = originalSideButtonTexture;
 				videoObject.GetComponent<PlayVideo> ().StopVideo ();
 
 				if (didFinishVideo == true) {
@@ -239,7 +239,7 @@ public class VideoCubeMode : MonoBehaviour, ICubeMode {
 		videoSideButton.GetComponent<GazeButton>().SetCollider (true);
 
 		// Saved so Update can restore the button texture after exit.
-		originalLeftTexture = videoSideButton.GetComponent<Renderer>().material.mainTexture;
+		originalSideButtonTexture = videoSideButton.GetComponent<Renderer>().material.mainTexture;
 		videoSideButton.GetComponent<Renderer>().material.mainTexture = cubeSettings.isReward?installTexture:closeTexture;
 		videoStopWatch = new Stopwatch();
 		videoStopWatch.Start();
